@@ -11,13 +11,14 @@ using System.Reflection;
 using System.Drawing;
 using LiteDB;
 using System.Security.Cryptography;
+using Microsoft.Win32;
+using ObjectId = Autodesk.AutoCAD.DatabaseServices.ObjectId;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.ApplicationServices.Core;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.EditorInput;
-using Autodesk.AutoCAD.Internal;
 using TorvaNex;
 using TorvaNex.AuthPlgs;
 using TorvaNex.AuxPlgs;
@@ -55,9 +56,7 @@ namespace TorvaNex
         }
         public static List<int> GetProdIdx()
         {
-            // This read uses the helper's default hive, while the seed below names isHKCU false.
-            // The two must agree, or the seed is written where it is never read back.
-            object val = RegistryUtil.GetReg("Software\\Seldavia\\TorvaNex", "prodidx");
+            object val = RegistryUtil.GetReg("Software\\Seldavia\\TorvaNex", "prodidx", isHKCU: false);
             if (val == null) {
                 // Seeds five zero levels, written in the list text form the helper stores.
                 RegistryUtil.SetReg("Software\\Seldavia\\TorvaNex", "prodidx", (object)"(0 0 0 0 0)", isHKCU: false);

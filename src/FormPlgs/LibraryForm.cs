@@ -8,10 +8,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
-using CommonFunc = TorvaNex.AuxPlgs.Common;
 using DictionaryUtil = TorvaNex.AuxPlgs.DictionaryUtil;
 using ObjectSelection = TorvaNex.AuxPlgs.ObjectSelection;
-using RegistryExtensions = TorvaNex.AuxPlgs.RegistryExtensions;
 using RegistryUtil = TorvaNex.AuxPlgs.RegistryUtil;
 
 using AC900 = TorvaNex.AuthPlgs.AC900;

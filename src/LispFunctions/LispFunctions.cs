@@ -5,10 +5,8 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.AutoCAD.Colors;
 using DocApp = Autodesk.AutoCAD.ApplicationServices.Application;
 using acdbApplication = Autodesk.AutoCAD.ApplicationServices.Application;
-using DBText = Autodesk.AutoCAD.DatabaseServices.DBText;
 
 namespace TorvaNex.LispFunctions
 {
