@@ -159,7 +159,7 @@ namespace TorvaNex.CustomGrip
                             if (CsMath.CheckIntersect(accLN[0], accLN[qty - 1], plane, ref ptIntersec))
                             {
                                 pnts[index] = ptIntersec;
-                                radii[index] = CsMath.GetFilletRadius(accLN[0], accLN[qty - 1], plane);
+                                radii[index] = CsMath.GetFilletRadius(accLN[qty - 1], accLN[0], plane);
                                 index++;
                             }
                             else

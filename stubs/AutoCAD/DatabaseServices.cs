@@ -105,7 +105,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
             bulges.Insert(index, bulge);
         }
 
+        public void RemoveVertexAt(int index)
+        {
+            points.RemoveAt(index);
+            bulges.RemoveAt(index);
+        }
+
         public Point2d GetPoint2dAt(int index) => points[index];
+        public void SetPointAt(int index, Point2d pt) => points[index] = pt;
         public double GetBulgeAt(int index) => bulges[index];
         public void SetBulgeAt(int index, double bulge) => bulges[index] = bulge;
 
@@ -147,6 +154,58 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     }
                 }
                 return Math.Abs(twice / 2);
+            }
+        }
+    }
+
+    public class GripData
+    {
+        public enum Status { GripStart, GripEnd, GripAbort }
+        public enum DrawType { }
+
+        public Point3d GripPoint { get; set; }
+        public bool GizmosEnabled { get; set; }
+        public virtual void OnGripStatusChanged(ObjectId entityId, Status newStatus) { }
+
+        public virtual bool ViewportDraw(GraphicsInterface.ViewportDraw worldDraw, ObjectId entityId, DrawType type, Point3d? imageGripPoint, int gripSizeInPixels) => false;
+    }
+
+    public class GripDataCollection : IEnumerable<GripData>
+    {
+        private readonly List<GripData> grips = new List<GripData>();
+        public int Count => grips.Count;
+        public GripData this[int index] => grips[index];
+        public void Add(GripData grip) => grips.Add(grip);
+        public IEnumerator<GripData> GetEnumerator() => grips.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    /// <summary>No flag is read in the stand-in.</summary>
+    [Flags]
+    public enum GetGripPointsFlags { }
+
+    /// <summary>No flag is read in the stand-in.</summary>
+    [Flags]
+    public enum MoveGripPointsFlags { }
+
+    /// <summary>AutoCAD's own grips, as the host uses them without an overrule: one per polyline vertex;
+    /// a move shifts the vertices at the moved grips' points.</summary>
+    public class GripOverrule : Runtime.Overrule
+    {
+        public virtual void GetGripPoints(Entity entity, GripDataCollection grips, double curViewUnitSize, int gripSize, Vector3d curViewDir, GetGripPointsFlags bitFlags)
+        {
+            if (!(entity is Polyline pl)) return;
+            for (int i = 0; i < pl.NumberOfVertices; i++)
+                grips.Add(new GripData { GripPoint = new Point3d(pl.GetPoint2dAt(i).X, pl.GetPoint2dAt(i).Y, 0) });
+        }
+
+        public virtual void MoveGripPointsAt(Entity entity, GripDataCollection grips, Vector3d offset, MoveGripPointsFlags bitFlags)
+        {
+            if (!(entity is Polyline pl)) return;
+            for (int i = 0; i < pl.NumberOfVertices; i++)
+            {
+                Point2d p = pl.GetPoint2dAt(i);
+                if (grips.Any(g => g.GripPoint.X == p.X && g.GripPoint.Y == p.Y)) pl.SetPointAt(i, new Point2d(p.X + offset.X, p.Y + offset.Y));
             }
         }
     }

@@ -1,6 +1,5 @@
 // Stand-in for AutoCAD's Autodesk.AutoCAD.Geometry namespace: the points, vectors and lines the plug-in uses.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace Autodesk.AutoCAD.Geometry
@@ -35,26 +34,13 @@ namespace Autodesk.AutoCAD.Geometry
         public double Z { get; }
         public static Point3d Origin => new Point3d(0, 0, 0);
         public static Point3d operator +(Point3d p, Vector3d v) => new Point3d(p.X + v.X, p.Y + v.Y, p.Z + v.Z);
-        public static Point3d operator -(Point3d p, Vector3d v) => new Point3d(p.X - v.X, p.Y - v.Y, p.Z - v.Z);
         public static Vector3d operator -(Point3d a, Point3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public double DistanceTo(Point3d p) => (p - this).Length;
-        public Point3d TransformBy(Matrix3d m) => m.Apply(this);
+        public Point3d TransformBy(Matrix3d m) => this;
     }
 
-    /// <summary>A 4x4 transformation, row major.</summary>
-    public struct Matrix3d
-    {
-        private readonly double[] m;
-        public Matrix3d(double[] data) { m = (double[])data.Clone(); }
-        public static Matrix3d Identity => new Matrix3d(new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 });
-        internal Point3d Apply(Point3d p)
-        {
-            if (m == null) return p;
-            return new Point3d(m[0] * p.X + m[1] * p.Y + m[2] * p.Z + m[3],
-                               m[4] * p.X + m[5] * p.Y + m[6] * p.Z + m[7],
-                               m[8] * p.X + m[9] * p.Y + m[10] * p.Z + m[11]);
-        }
-    }
+    /// <summary>A transformation; nothing in the stand-in makes one, so it is the identity.</summary>
+    public struct Matrix3d { }
 
     public class LineSegment3d
     {
@@ -65,20 +51,13 @@ namespace Autodesk.AutoCAD.Geometry
 
     public class Plane
     {
-        public Plane(Point3d origin, Vector3d normal) { PointOnPlane = origin; Normal = normal.GetNormal(); }
-        public Point3d PointOnPlane { get; }
+        public Plane(Point3d origin, Vector3d normal) { Normal = normal.GetNormal(); }
         public Vector3d Normal { get; }
     }
 
-    public class Point3dCollection : IEnumerable<Point3d>
+    public class Point3dCollection
     {
         private readonly List<Point3d> points = new List<Point3d>();
-        public Point3dCollection() { }
         public Point3dCollection(Point3d[] points) { this.points.AddRange(points); }
-        public int Count => points.Count;
-        public Point3d this[int index] => points[index];
-        public void Add(Point3d point) => points.Add(point);
-        public IEnumerator<Point3d> GetEnumerator() => points.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

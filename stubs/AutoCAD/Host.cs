@@ -1,6 +1,6 @@
 // The stand-in AutoCAD host program: loads the plug-in as NETLOAD does, opens a drawing (a DXF subset)
 // and runs what is typed on standard input: (name args...) calls a LISP function, a word runs a
-// command or one of the host's own: LIST, SELECT.
+// command or one of the host's own: LIST, SELECT, GRIPS, GRIPMOVE.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -122,6 +122,10 @@ namespace Autodesk.AutoCAD
                 case "SELECT":
                     document.Editor.SetImpliedSelection(words.Skip(1).Select(h => db.FindHandle(h) ?? throw new ArgumentException("unknown handle " + h)).ToArray());
                     return;
+                case "GRIPS":
+                case "GRIPMOVE":
+                    Grips(db, words);
+                    return;
             }
             if (!commands.TryGetValue(words[0], out MethodInfo method))
             {
@@ -130,6 +134,24 @@ namespace Autodesk.AutoCAD
             }
             Call(method);
             Console.Out.WriteLine();
+        }
+
+        /// <summary>GRIPS h prints the entity's grips; GRIPMOVE h i dx,dy moves grip i by that offset. The grips
+        /// come from the overrule registered for the entity's class while overruling is on, else from AutoCAD's own.</summary>
+        private static void Grips(Database db, string[] words)
+        {
+            Entity entity = (Entity)db.GetObject(db.FindHandle(words[1]) ?? throw new ArgumentException("unknown handle " + words[1]));
+            GripOverrule overrule = Overrule.Overruling && Overrule.Registered.TryGetValue(RXObject.GetClass(entity.GetType()), out Overrule o)
+                ? (GripOverrule)o : new GripOverrule();
+            GripDataCollection grips = new GripDataCollection();
+            overrule.GetGripPoints(entity, grips, 0, 0, Vector3d.ZAxis, 0);
+            if (words[0].Equals("GRIPS", StringComparison.OrdinalIgnoreCase))
+            {
+                for (int i = 0; i < grips.Count; i++) Console.Out.WriteLine($"grip {i}: {Number(grips[i].GripPoint.X)},{Number(grips[i].GripPoint.Y)}");
+                return;
+            }
+            double[] offset = words[3].Split(',').Select(Real).ToArray();
+            overrule.MoveGripPointsAt(entity, new GripDataCollection { grips[int.Parse(words[2])] }, new Vector3d(offset[0], offset[1], 0), 0);
         }
 
         private static string Number(double d) => (Math.Round(d, 4) + 0.0).ToString("0.####", CultureInfo.InvariantCulture);

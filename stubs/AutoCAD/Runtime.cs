@@ -1,5 +1,6 @@
 // Stand-in for AutoCAD's Autodesk.AutoCAD.Runtime namespace: the attributes and types the plug-in uses.
 using System;
+using System.Collections.Generic;
 
 namespace Autodesk.AutoCAD.Runtime
 {
@@ -34,5 +35,29 @@ namespace Autodesk.AutoCAD.Runtime
     {
         public Exception(ErrorStatus errorStatus, string message) : base(message) { ErrorStatus = errorStatus; }
         public ErrorStatus ErrorStatus { get; }
+    }
+
+    public class RXClass
+    {
+        internal RXClass() { }
+    }
+
+    public class RXObject
+    {
+        private static readonly Dictionary<Type, RXClass> classes = new Dictionary<Type, RXClass>();
+        public static RXClass GetClass(Type type) => classes.TryGetValue(type, out RXClass c) ? c : classes[type] = new RXClass();
+    }
+
+    /// <summary>Overrules registered per class; the host asks them only while Overruling is on.</summary>
+    public class Overrule : RXObject
+    {
+        internal static readonly Dictionary<RXClass, Overrule> Registered = new Dictionary<RXClass, Overrule>();
+        public static bool Overruling { get; set; }
+        public static void AddOverrule(RXClass targetClass, Overrule overrule, bool addAtHead) => Registered[targetClass] = overrule;
+
+        public static void RemoveOverrule(RXClass targetClass, Overrule overrule)
+        {
+            if (Registered.TryGetValue(targetClass, out Overrule o) && o == overrule) Registered.Remove(targetClass);
+        }
     }
 }
