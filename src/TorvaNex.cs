@@ -414,7 +414,7 @@ namespace TorvaNex
             }
             string reg = (string)RegistryUtil.GetReg(registryPath, "license_key");
             string encryptText = (string)RegistryUtil.GetReg(registryPath, "user_lk", isHKCU: true);
-            string decoded = EncryptUtil.Kaysar(encryptText, -productId);
+            string decoded = EncryptUtil.Kaysar(encryptText ?? "", -productId);
             string reg2 = (string)RegistryUtil.GetReg("Software\\Seldavia\\TorvaNex", "act_email");
             if (!string.IsNullOrEmpty(reg2) && decoded == reg2 + reg) {
                 return reg;
@@ -776,11 +776,13 @@ namespace TorvaNex
                         long? contentLength = response.Content.Headers.ContentLength;
                         long totalBytes = (contentLength.HasValue ? contentLength.GetValueOrDefault() : (-1));
                         long totalBytesRead = 0L;
+                        MemoryStream body = new MemoryStream();
                         using (Stream stream = await response.Content.ReadAsStreamAsync()) {
                             byte[] buffer = new byte[8192];
                             int bytesRead;
                             while ((bytesRead = await stream.ReadAsync(buffer, 0, buffer.Length)) > 0) {
                                 totalBytesRead += bytesRead;
+                                body.Write(buffer, 0, bytesRead);
                                 // Progress reports the fraction read, from 0 to 1. Example: 16384
                                 // of 65536 bytes gives 0.25. It reports only when the server sends
                                 // Content-Length.
@@ -789,9 +791,9 @@ namespace TorvaNex
                                 }
                             }
                         }
-                        // The stream above has already been consumed for progress. The body text
-                        // is read again from the buffered content.
-                        return await response.Content.ReadAsStringAsync();
+                        // The stream can be read only once, so the body text is decoded from the
+                        // bytes kept while reporting progress.
+                        return Encoding.UTF8.GetString(body.ToArray());
                     }
                 } else {
                     // This path blocks on .Result. Called on the UI thread, it stalls AutoCAD

@@ -42,6 +42,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public enum OpenMode { ForRead, ForWrite }
 
+    public enum DxfCode { Text = 1, ExtendedDataRegAppName = 1001 }
+
     public class DBObject : IDisposable
     {
         public ObjectId ObjectId { get; internal set; }

@@ -36,6 +36,13 @@ namespace Autodesk.AutoCAD
                 return 2;
             }
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            // The plug-in's own dependencies are found beside it, whatever version a reference names.
+            string folder = Path.GetDirectoryName(Path.GetFullPath(args[0]));
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+            {
+                string path = Path.Combine(folder, new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(path) ? Assembly.LoadFrom(path) : null;
+            };
             Load(Assembly.LoadFrom(args[0]));
             Document document = new Document(new Database());
             if (args.Length > 1) ReadDxf(document.Database, args[1]);

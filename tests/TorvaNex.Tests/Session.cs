@@ -79,12 +79,18 @@ namespace TorvaNex.Tests
                 else drive = Resolve<Func<Form, Task>>(args[i + 1]);
             }
             setup?.Invoke();
+            Application.ThreadException += (s, e) => {
+                Console.WriteLine("unhandled: " + e.Exception);
+                Environment.Exit(1);
+            };
             if (drive != null) {
                 var seen = new System.Collections.Generic.HashSet<Form>();
                 Timer timer = new Timer { Interval = 100 };
                 timer.Tick += (s, e) => {
                     foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && seen.Add(f)).ToList()) {
-                        drive(form).ContinueWith(t => Console.WriteLine("driver error: " + t.Exception), TaskContinuationOptions.OnlyOnFaulted);
+                        // Begun from the message loop, not inside Tick, so that the timer goes on
+                        // while a driver waits in a dialog that it opened.
+                        form.BeginInvoke(new Action(() => drive(form).ContinueWith(t => Console.WriteLine("driver error: " + t.Exception), TaskContinuationOptions.OnlyOnFaulted)));
                     }
                 };
                 timer.Start();
