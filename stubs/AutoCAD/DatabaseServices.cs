@@ -66,7 +66,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public class Region : Entity
     {
-        public double Area { get; set; }
+        public double Area { get; }
     }
 
     public class Xrecord : DBObject
@@ -77,7 +77,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class DBDictionary : DBObject
     {
         private readonly Dictionary<string, ObjectId> entries = new Dictionary<string, ObjectId>(StringComparer.OrdinalIgnoreCase);
-        public bool Contains(string key) => entries.ContainsKey(key);
         public ObjectId GetAt(string key) => entries[key];
 
         /// <summary>Adds the object to the dictionary's database and files it under key, replacing any entry there.</summary>

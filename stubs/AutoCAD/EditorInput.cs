@@ -91,7 +91,6 @@ namespace Autodesk.AutoCAD.EditorInput
         private readonly ObjectId[] ids;
         internal SelectionSet(IEnumerable<ObjectId> ids) { this.ids = ids.ToArray(); Number = ++created; }
         internal int Number { get; }
-        public int Count => ids.Length;
         public ObjectId[] GetObjectIds() => (ObjectId[])ids.Clone();
     }
 

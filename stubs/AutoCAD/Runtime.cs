@@ -5,15 +5,14 @@ using System.Collections.Generic;
 namespace Autodesk.AutoCAD.Runtime
 {
     [Flags]
-    public enum CommandFlags { Modal = 0, Redraw = 4, UsePickSet = 8 }
+    public enum CommandFlags { Redraw = 4, UsePickSet = 8 }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public class CommandMethodAttribute : Attribute
     {
-        public CommandMethodAttribute(string globalName) : this(globalName, CommandFlags.Modal) { }
-        public CommandMethodAttribute(string globalName, CommandFlags flags) { GlobalName = globalName; Flags = flags; }
+        public CommandMethodAttribute(string globalName) { GlobalName = globalName; }
+        public CommandMethodAttribute(string globalName, CommandFlags flags) : this(globalName) { }
         public string GlobalName { get; }
-        public CommandFlags Flags { get; }
     }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
@@ -25,8 +24,7 @@ namespace Autodesk.AutoCAD.Runtime
 
     public enum LispDataType
     {
-        Double = 5001, Int16 = 5003, Text = 5005, SelectionSet = 5007, Int32 = 5010,
-        ListBegin = 5016, ListEnd = 5017, Nil = 5019, T_atom = 5021
+        Double = 5001, Int16 = 5003, Text = 5005, SelectionSet = 5007, Int32 = 5010, Nil = 5019, T_atom = 5021
     }
 
     public enum ErrorStatus { Ok = 0, InvalidInput = 3 }
