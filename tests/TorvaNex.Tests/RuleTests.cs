@@ -13,7 +13,7 @@ namespace TorvaNex.Tests
         private const string Key = "Software\\Seldavia\\TorvaNex";
 
         /// <summary>A library row in the list text form: five levels of [key, id, parent, position, name].</summary>
-        internal static string Row(int id, string name, params int[] positions) =>
+        private static string Row(int id, string name, params int[] positions) =>
             "(" + string.Join(" ", Enumerable.Range(0, 5).Select(k => $"\"k{k}\" {(k == 4 ? id : k + 1)} 0 {positions[k]} \"{(k == 4 ? name : "Level " + k)}\"")) + ")";
 
         private static void ValidateStoredProdIdx()

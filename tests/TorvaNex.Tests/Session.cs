@@ -31,9 +31,9 @@ namespace TorvaNex.Tests
             return home;
         }
 
-        public static string Run(string input, Action setup = null, Func<Form, Task> drive = null, string home = null, string drawing = null)
+        public static string Run(string input, Action setup = null, Func<Form, Task> drive = null, string drawing = null)
         {
-            home = home ?? NewHome();
+            string home = NewHome();
             string args = string.Join(" ", new[] { Ref("--setup", setup), Ref("--drive", drive), Quote(Path.Combine(Bin, "TorvaNex.dll")), Quote(drawing ?? Sample) });
             ProcessStartInfo info = new ProcessStartInfo("mono", Quote(Path.Combine(Bin, "TorvaNex.Tests.exe")) + " " + args) {
                 UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
