@@ -184,8 +184,7 @@ namespace TorvaNex
     }
     /// <summary>
     /// Lookups for one catalogue product: files, registry keys, version, licence and purchase
-    /// links. The catalogue is read once per process in the static constructor, so later registry
-    /// changes are not seen.
+    /// links. The catalogue is read from the registry at each lookup, so later imports are seen.
     /// </summary>
     internal static class Product
     {
@@ -204,11 +203,10 @@ namespace TorvaNex
 
         private static readonly string appBasePath;
 
-        private static readonly List<object> library;
+        private static List<object> library => MyLibrary.GetLibrary();
 
         static Product()
         {
-            library = MyLibrary.GetLibrary();
             string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             string environmentVariable = Environment.GetEnvironmentVariable("USERPROFILE");
             // Ids in this list keep their files under CADtools and their registry key under the

@@ -55,11 +55,13 @@ namespace TorvaNex.App915
                     });
 
                     var status = await ac900.ImportAddedPlgs(reportReceiver, _plgs);
-                    // The "Plgs" registry value is removed only on status 60. On any other status
-                    // it stays, so the same add-ons are offered again on the next call.
+                    // The "Plgs" registry value is removed only on status 60, and AC900 and the
+                    // form are rebuilt so the imported library is read. On any other status it
+                    // stays, so the same add-ons are offered again on the next call.
                     if (status == 60)
                     {
                         AuxPlgs.RegistryUtil.DelReg(@"Software\Seldavia\TorvaNex", "Plgs");
+                        Initialize(Localpass);
                     }
                 }
             }

@@ -33,7 +33,10 @@ namespace TorvaNex.Tests
 
         private static async Task SyncThenCancel(Form form)
         {
-            if (form is LibraryStatus) Click(form, "Syncweb");
+            if (form is LibraryStatus) {
+                Console.WriteLine("empty library offered");
+                Click(form, "Syncweb");
+            }
             if (form is PlgsStatus) Console.WriteLine("add-ons shown");
             if (!(form is LibraryForm)) return;
             Lists(form);
@@ -49,18 +52,22 @@ namespace TorvaNex.Tests
             Assert.Equal("0", Results(output).Last());
         }
 
+        private static void AddOns() => RegistryUtil.SetReg(Key, "Plgs", "172 175");
+
         private static void ImportWithAddOns()
         {
             LibraryServer.Import();
-            RegistryUtil.SetReg(Key, "Plgs", "172 175");
+            AddOns();
         }
 
         [Fact]
-        public void WaitingAddOnsAreImportedFirst()
+        public void WaitingAddOnsAreImportedFirstAndShown()
         {
-            string output = Session.Run(Open, ImportWithAddOns, SyncThenCancel);
-            Assert.Contains("add-ons shown", output);
-            Assert.Contains("Plgs removed, library 171 172 173 174 175", output);
+            foreach (Action setup in new Action[] { ImportWithAddOns, AddOns }) {
+                string output = Session.Run(Open, setup, SyncThenCancel);
+                Assert.Contains("add-ons shown\nlists Doors,Windows / Interior Doors,Exterior Doors / Hinged,Sliding / Shaker / Panel Door\nPlgs removed, library 171 172 173 174 175", output);
+                Assert.DoesNotContain("empty library offered", output);
+            }
         }
 
         private static async Task BrowseSearchAndView(Form form)
@@ -154,6 +161,11 @@ namespace TorvaNex.Tests
 
         private static async Task SyncDrawingRemoveAndSyncWeb(Form form)
         {
+            if (form is BuySubscribeForm) {
+                Console.WriteLine("buy or subscribe offered");
+                offered = true;
+                Click(form, "Cancel");
+            }
             if (!(form is LibraryForm)) return;
             Click(form, "Syncdwg");
             await Until(() => Items(form, "Lst3") == "Hinged,Sliding");
@@ -164,6 +176,11 @@ namespace TorvaNex.Tests
             await new Sql().Post(Environment.GetEnvironmentVariable("TORVANEX_SERVER") + "add", "email=&appid=915&ids=176", true);
             Click(form, "Syncweb");
             await Until(() => Items(form, "Lst1") == "Doors,Windows,Furniture");
+            Get<TextBox>(form, "TxtSearchBox").Text = "barn";
+            Call(form, "TxtSearchBox_KeyDown", null, new KeyEventArgs(Keys.Return));
+            Console.WriteLine("found " + string.Join(" / ", new[] { "Lst1", "Lst2", "Lst3", "Lst4", "Lst5" }.Select(l => Get<ListBox>(form, l).SelectedItem)));
+            Click(form, "Accept");
+            await Until(() => offered);
             Click(form, "Cancel");
         }
 
@@ -173,6 +190,7 @@ namespace TorvaNex.Tests
             string output = Session.Run(Open, LibraryServer.Import, SyncDrawingRemoveAndSyncWeb);
             Assert.Contains("lists Doors,Windows / Interior Doors,Exterior Doors / Hinged,Sliding / Shaker / Panel Door", output);
             Assert.Contains("lists Doors,Windows / Interior Doors,Exterior Doors / Sliding / Modern / Barn Slider", output);
+            Assert.Contains("found Doors / Interior Doors / Sliding / Modern / Barn Slider\nbuy or subscribe offered", output);
             Assert.Equal("0", Results(output).Last());
         }
 
