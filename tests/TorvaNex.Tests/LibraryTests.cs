@@ -28,8 +28,15 @@ namespace TorvaNex.Tests
         /// <summary>The results the host printed: the lines that are a number or a text.</summary>
         private static string[] Results(string output) => output.Split('\n').Where(l => l.Length > 0 && (char.IsDigit(l[0]) || l[0] == '"')).ToArray();
 
-        private static void Lists(Form form) =>
-            Console.WriteLine("lists " + string.Join(" / ", new[] { "Lst1", "Lst2", "Lst3", "Lst4", "Lst5" }.Select(l => Items(form, l))));
+        private static readonly string[] Levels = { "Lst1", "Lst2", "Lst3", "Lst4", "Lst5" };
+
+        private static void Lists(Form form) => Console.WriteLine("lists " + string.Join(" / ", Levels.Select(l => Items(form, l))));
+
+        private static void Search(Form form, string text)
+        {
+            Get<TextBox>(form, "TxtSearchBox").Text = text;
+            Call(form, "TxtSearchBox_KeyDown", null, new KeyEventArgs(Keys.Return));
+        }
 
         private static async Task SyncThenCancel(Form form)
         {
@@ -79,11 +86,9 @@ namespace TorvaNex.Tests
             }
             Get<ListBox>(form, "Lst1").SelectedIndex = 1;
             Lists(form);
-            Get<TextBox>(form, "TxtSearchBox").Text = "portal";
-            Call(form, "TxtSearchBox_KeyDown", null, new KeyEventArgs(Keys.Return));
+            Search(form, "portal");
             Console.WriteLine("found " + Get<ListBox>(form, "Lst5").SelectedItem + " under " + Get<ListBox>(form, "Lst2").SelectedItem);
-            Get<TextBox>(form, "TxtSearchBox").Text = "sofa";
-            Call(form, "TxtSearchBox_KeyDown", null, new KeyEventArgs(Keys.Return));
+            Search(form, "sofa");
             Get<ListBox>(form, "Lst1").SelectedIndex = 0;
             Get<ListBox>(form, "Lst2").SelectedIndex = 0;
             Console.WriteLine("views " + string.Join(",", new[] { "Plan", "Elev", "Side", "Back", "Sec", "Td" }.Where(v => Get<RadioButton>(form, v).Enabled)));
@@ -176,9 +181,8 @@ namespace TorvaNex.Tests
             await new Sql().Post(Environment.GetEnvironmentVariable("TORVANEX_SERVER") + "add", "email=&appid=915&ids=176", true);
             Click(form, "Syncweb");
             await Until(() => Items(form, "Lst1") == "Doors,Windows,Furniture");
-            Get<TextBox>(form, "TxtSearchBox").Text = "barn";
-            Call(form, "TxtSearchBox_KeyDown", null, new KeyEventArgs(Keys.Return));
-            Console.WriteLine("found " + string.Join(" / ", new[] { "Lst1", "Lst2", "Lst3", "Lst4", "Lst5" }.Select(l => Get<ListBox>(form, l).SelectedItem)));
+            Search(form, "barn");
+            Console.WriteLine("found " + string.Join(" / ", Levels.Select(l => Get<ListBox>(form, l).SelectedItem)));
             Click(form, "Accept");
             await Until(() => offered);
             Click(form, "Cancel");
