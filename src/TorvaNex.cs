@@ -356,23 +356,24 @@ namespace TorvaNex
         }
 
         /// <summary>
-        /// Deletes every file in both library folders whose name contains "&lt;id&gt;.", which
-        /// covers the script and both images. It returns false on the first failure, such as a
-        /// missing folder or a locked file, and files already deleted stay deleted.
+        /// Deletes every file in both library folders whose name is a prefix without digits, the id
+        /// and a dot, which covers the script and both images and no other product's files. It
+        /// returns false on the first failure, such as a missing folder or a locked file, and files
+        /// already deleted stay deleted.
         /// </summary>
         public static bool Delete(int productId)
         {
             try {
-                string text = productId + ".";
+                string text = "^\\D*" + productId + "\\.";
                 string[] files = Directory.GetFiles(productBundlePath);
                 foreach (string text2 in files) {
-                    if (Path.GetFileName(text2).Contains(text)) {
+                    if (System.Text.RegularExpressions.Regex.IsMatch(Path.GetFileName(text2), text)) {
                         File.Delete(text2);
                     }
                 }
                 files = Directory.GetFiles(productBasePath);
                 foreach (string text3 in files) {
-                    if (Path.GetFileName(text3).Contains(text)) {
+                    if (System.Text.RegularExpressions.Regex.IsMatch(Path.GetFileName(text3), text)) {
                         File.Delete(text3);
                     }
                 }

@@ -33,6 +33,7 @@ namespace TorvaNex.App915
             // This object and the form share one AC900 instance. Re-running Initialize replaces
             // both together, so the form never keeps an older AC900.
             ac900 = new AC900(localpass, 915);
+            libraryDlg?.Dispose();
             libraryDlg = new LibraryForm(ac900);
         }
 
@@ -85,6 +86,7 @@ namespace TorvaNex.App915
             if (ac900.Library != null)
             {
                 libraryDlg.ShowDialog();
+                libraryDlg.Dispose();
             }
             else
             {
@@ -109,7 +111,7 @@ namespace TorvaNex.App915
     public class LispFunctions
     {
         [LispFunction("loadLibraryForm")]
-        public static async Task<ResultBuffer> LoadLibraryForm(ResultBuffer args)
+        public static ResultBuffer LoadLibraryForm(ResultBuffer args)
         {
             try
             {
@@ -125,7 +127,11 @@ namespace TorvaNex.App915
                         if (localpass == "localkey155454")
                         {
                             var ac915 = new App915(localpass);
-                            var outres = await ac915.LoadLibraryDlg();
+                            // AutoCAD takes a result buffer, not a task, so the dialog's task is
+                            // waited for here while the form messages are pumped.
+                            var loading = ac915.LoadLibraryDlg();
+                            while (!loading.IsCompleted) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(1); }
+                            var outres = loading.GetAwaiter().GetResult();
                             return new ResultBuffer(
                                 new TypedValue((int)LispDataType.Int32, outres)
                             );

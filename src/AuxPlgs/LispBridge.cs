@@ -55,7 +55,7 @@ namespace TorvaNex.AuxPlgs
                 try
                 {
                     /* Invoke Lisp Function */
-                    ResultBuffer resultBuffered = Autodesk.AutoCAD.ApplicationServices.Core.Application.Invoke(inputArgs);
+                    using ResultBuffer resultBuffered = Autodesk.AutoCAD.ApplicationServices.Core.Application.Invoke(inputArgs);
                     
                     // Process result..
 
@@ -104,7 +104,7 @@ namespace TorvaNex.AuxPlgs
                 try
                 {
                     /* Invoke Register  */
-                    ResultBuffer regResult = Autodesk.AutoCAD.ApplicationServices.Core.Application.Invoke(inputArgs);
+                    using ResultBuffer regResult = Autodesk.AutoCAD.ApplicationServices.Core.Application.Invoke(inputArgs);
 
                     // Return true
                     return true;
@@ -131,8 +131,9 @@ namespace TorvaNex.AuxPlgs
             {
                 // Invoke load, Forst arg is the file path and the second arg is the error message..
 
+                // A load gives the value of the file's last expression, or the error message.
                 object loadResult = InvokeLispFunction("load", lispFilePath, "Load Failed");
-                if (loadResult is bool && (bool)loadResult == false)
+                if (loadResult != null && !"Load Failed".Equals(loadResult))
                 {
                     return true;
                 }

@@ -272,7 +272,7 @@ namespace TorvaNex.CustomGrip
         }
 
         [CommandMethod("GOO")]
-        public void GripOverruleOnOff()
+        public static void GripOverruleOnOff()
         {
             Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
             Editor ed = doc.Editor;

@@ -400,8 +400,9 @@ namespace TorvaNex.FormPlgs
                     CheckRadioButton(radioBtnName);
 
                     string curViewImage = _ac900.CurrentView + productId.ToString() + ".jpg";
-                    // The load is not awaited, so PopImagesDlg returns before the image appears.
-                    Task.Run(() => SlideImage("MainImage", curViewImage));
+                    // The load is not awaited, so a download ends after PopImagesDlg returns. It
+                    // starts on the UI thread and resumes there, which alone may set the picture.
+                    _ = SlideImage("MainImage", curViewImage);
                 }
 
                 EnableViewsRadioBtnEventHandlers();
@@ -765,6 +766,9 @@ namespace TorvaNex.FormPlgs
         {
             if(sender is ListBox lb)
             {
+                // Deselecting the last selected item leaves no product to show; ProdIdx[4] keeps it.
+                if (Lst5.SelectedIndex < 0) return;
+
                 // Update the ListBox PropeIdx with the selected ListBox name
                 _ac900.ProdIdx[4] = Lst5.SelectedIndex;
 
@@ -801,7 +805,7 @@ namespace TorvaNex.FormPlgs
                 int productId = _ac900.Lst5i[_ac900.ProdIdx[4]];
                 string curViewImage = _ac900.CurrentView + productId.ToString() + ".jpg";
 
-                Task.Run(() => SlideImage("MainImage", curViewImage));
+                _ = SlideImage("MainImage", curViewImage);
             }
         }
 

@@ -139,13 +139,12 @@ namespace TorvaNex.LispFunctions
                 {
                     List<Point3d> points = new List<Point3d> { ppr.Value };
                     bool continueLoop = true;
+                    // The same options object is reused on every pass, so "Undo" is added once,
+                    // before the loop.
+                    ppo.Keywords.Add("Undo");
                     while (continueLoop)
                     {
                         ppo.Message = "\nSpecify next point or [Undo]: ";
-                        // The same options object is reused on every pass, so this runs again each
-                        // time round; after the first pick this keeps re-adding "Undo" to the
-                        // keyword list.
-                        ppo.Keywords.Add("Undo");
                         ppo.AllowNone = true;
                         ppr = ed.GetPoint(ppo);
 

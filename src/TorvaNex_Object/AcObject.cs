@@ -44,7 +44,7 @@ namespace TorvaNex.TorvaNex_Object
         private object GetObjectXDataValue(string appName)
         {
             // 获取 XData
-            ResultBuffer xData = _dbObject.GetXDataForApplication(appName);
+            using ResultBuffer xData = _dbObject.GetXDataForApplication(appName);
             if (xData == null)
             {
                 return null;

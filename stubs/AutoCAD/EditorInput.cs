@@ -16,7 +16,12 @@ namespace Autodesk.AutoCAD.EditorInput
     {
         private readonly List<string> keywords = new List<string>();
         public string Default { get; set; }
-        public void Add(string globalName) => keywords.Add(globalName);
+        /// <summary>A keyword already in the collection is refused, as AutoCAD refuses it.</summary>
+        public void Add(string globalName)
+        {
+            if (Match(globalName) != null) throw new Runtime.Exception(Runtime.ErrorStatus.DuplicateKey, "eDuplicateKey");
+            keywords.Add(globalName);
+        }
         internal string Match(string input) => keywords.FirstOrDefault(k => string.Equals(k, input, StringComparison.OrdinalIgnoreCase));
     }
 

@@ -9,7 +9,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -80,8 +79,8 @@ namespace Autodesk.AutoCAD
             }
         }
 
-        /// <summary>Calls the method on the one instance of its declaring type (or statically) and waits
-        /// for a returned task while pumping Windows Forms messages.</summary>
+        /// <summary>Calls the method on the one instance of its declaring type (or statically); a
+        /// returned task is not waited for, as AutoCAD does not wait for it.</summary>
         private static object Call(MethodInfo method, params object[] args)
         {
             object target = null;
@@ -89,15 +88,7 @@ namespace Autodesk.AutoCAD
                 instances[method.DeclaringType] = target = Activator.CreateInstance(method.DeclaringType);
             try
             {
-                object result = method.Invoke(target, args);
-                if (!(result is Task task)) return result;
-                while (!task.IsCompleted)
-                {
-                    System.Windows.Forms.Application.DoEvents();
-                    Thread.Sleep(1);
-                }
-                if (task.IsFaulted) throw task.Exception.InnerException;
-                return task.GetType().GetProperty("Result")?.GetValue(task);
+                return method.Invoke(target, args);
             }
             catch (TargetInvocationException ex)
             {

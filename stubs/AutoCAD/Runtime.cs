@@ -27,7 +27,7 @@ namespace Autodesk.AutoCAD.Runtime
         Double = 5001, Int16 = 5003, Text = 5005, SelectionSet = 5007, Int32 = 5010, Nil = 5019, T_atom = 5021
     }
 
-    public enum ErrorStatus { Ok = 0, InvalidInput = 3 }
+    public enum ErrorStatus { Ok = 0, InvalidInput = 3, DuplicateKey = 4 }
 
     public class Exception : System.Exception
     {

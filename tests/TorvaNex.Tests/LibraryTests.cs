@@ -98,20 +98,34 @@ namespace TorvaNex.Tests
             await Until(() => File.Exists(State(form).AppFilePath + "elev171.jpg"));
             await Until(() => image.Image != null);
             Console.WriteLine("images " + File.Exists(State(form).AppFilePath + "plan171.jpg"));
+            // Back to the plan view, whose image is now on disk; then the only product deselected.
+            Image elevation = image.Image;
+            Get<RadioButton>(form, "Plan").Checked = true;
+            await Until(() => image.Image != elevation);
+            ListBox products = Get<ListBox>(form, "Lst5");
+            products.SetSelected(products.SelectedIndex, false);
+            Console.WriteLine("deselected, product " + ((LibraryForm)form).OutRes);
             // The dialog does not wait for its image downloads, whose progress would reach it closed.
             await Task.Delay(500);
             Click(form, "Cancel");
         }
 
+        /// <summary>Controls touched from another thread than their own throw, as under a debugger.</summary>
+        private static void ImportAndCheckThreads()
+        {
+            Control.CheckForIllegalCrossThreadCalls = true;
+            LibraryServer.Import();
+        }
+
         [Fact]
         public void ListsSearchAndViewsFollowTheChoice()
         {
-            string output = Session.Run(Open, LibraryServer.Import, BrowseSearchAndView);
+            string output = Session.Run(Open, ImportAndCheckThreads, BrowseSearchAndView);
             Assert.Contains("lists Doors,Windows / Casement Windows / Side Hung / Traditional / Cottage Casement", output);
             Assert.Contains("found Entrance Portal under Exterior Doors", output);
             Assert.Contains("message No items match your search.", output);
             Assert.Contains("views Plan,Elev", output);
-            Assert.Contains("images True", output);
+            Assert.Contains("images True\ndeselected, product 171", output);
         }
 
         private static int shown;
