@@ -630,8 +630,9 @@ namespace TorvaNex.FormPlgs
                     // Ensure idxs have valid values or set to -1 if there are no matching items
                     _ac900.ProdIdx = MyLibrary.ValidateProdIdx(_ac900.ProdIdx);
 
-                //// Update Lst5i And Populate The Dialog Box
+                //// Update Lst5i And Lst5iu And Populate The Dialog Box
                     _ac900.Lst5i = _ac900.ListBox5i();
+                    _ac900.Lst5iu = _ac900.ListBox5iu();
                     PopLibraryDlg();
                 }
             }
