@@ -54,7 +54,7 @@ namespace TorvaNex.CustomGrip
                 new Point3d( displayPT.X - offset, displayPT.Y + offset, displayPT.Z )
             });
 
-            worldDraw.Geometry.DeviceContextPolygon(vertices);
+            worldDraw.Geometry.PolygonDc(vertices);
 
             return false;
         }

@@ -17,6 +17,6 @@ namespace Autodesk.AutoCAD.GraphicsInterface
 
     public abstract class ViewportGeometry
     {
-        public abstract bool DeviceContextPolygon(Point3dCollection points);
+        public abstract bool PolygonDc(Point3dCollection points);
     }
 }
