@@ -37,9 +37,9 @@ namespace TorvaNex
         {
             // The catalogue is read from the current-user hive. A first read with no value seeds
             // the placeholder text, so callers get null both before and after seeding.
-            object val = RegistryUtil.GetReg("Software\\Seldavia\\TorvaNex", "act_library", isHKCU: true);
+            object val = RegistryUtil.GetReg(RegistryPath, "act_library", isHKCU: true);
             if (val == null) {
-                RegistryUtil.SetReg("Software\\Seldavia\\TorvaNex", "act_library", (object)"Your library is empty.", isHKCU: true);
+                RegistryUtil.SetReg(RegistryPath, "act_library", "Your library is empty.", isHKCU: true);
                 return null;
             }
             // The placeholder text means "no catalogue", so it must match the seeded string
@@ -56,10 +56,10 @@ namespace TorvaNex
         }
         public static List<int> GetProdIdx()
         {
-            object val = RegistryUtil.GetReg("Software\\Seldavia\\TorvaNex", "prodidx", isHKCU: false);
+            object val = RegistryUtil.GetReg(RegistryPath, "prodidx", isHKCU: false);
             if (val == null) {
                 // Seeds five zero levels, written in the list text form the helper stores.
-                RegistryUtil.SetReg("Software\\Seldavia\\TorvaNex", "prodidx", (object)"(0 0 0 0 0)", isHKCU: false);
+                RegistryUtil.SetReg(RegistryPath, "prodidx", "(0 0 0 0 0)", isHKCU: false);
                 return new List<int>
                 {
                     0,
@@ -93,42 +93,40 @@ namespace TorvaNex
         {
             List<object> library = GetLibrary();
             if (library != null) {
-                List<int> list = new List<int>();
-                List<int> list2 = new List<int>();
+                List<int> validated = new List<int>();
+                List<int> prefix = new List<int>();
                 // Example: prodidx (2 7 9 0 0). At level 1 a row whose slot 3 is 2 keeps (2). At
                 // level 2 a row whose slots 3 and 8 are 2 and 7 keeps (2 7). If no row has 9 in
                 // slot 13, the result is (2 7 0 0 0).
                 for (int i = 1; i <= 5; i++) {
-                    // list2 grows every level whether or not the level before matched. A later
+                    // prefix grows every level whether or not the level before matched. A later
                     // level can therefore still match a row on the full prefix and replace the
                     // kept value.
-                    list2.Add(prodidx[i - 1]);
-                    foreach (List<object> item in library) {
-                        List<int> list3 = new List<int>();
+                    prefix.Add(prodidx[i - 1]);
+                    foreach (List<object> row in library) {
+                        List<int> rowPrefix = new List<int>();
                         for (int j = 0; j < i; j++) {
                             // Level j sits at slot j*5+3 (3, 8, 13, 18, 23). Every row must
                             // therefore have at least 24 items by level 5. A non-int slot is
                             // skipped, which makes the prefix shorter and the match fail.
-                            object obj = item[j * 5 + 3];
-                            if (obj is int) {
-                                int result2 = (int)obj;
-                                list3.Add(result2);
+                            if (row[j * 5 + 3] is int level) {
+                                rowPrefix.Add(level);
                             }
                         }
-                        if (list3.SequenceEqual(list2)) {
-                            list = new List<int>(list2);
+                        if (rowPrefix.SequenceEqual(prefix)) {
+                            validated = new List<int>(prefix);
                             break;
                         }
                     }
                 }
                 // With no match at any level, five zeros come out.
-                if (list.Count == 0) {
-                    list.Add(0);
+                if (validated.Count == 0) {
+                    validated.Add(0);
                 }
-                while (list.Count < 5) {
-                    list.Add(0);
+                while (validated.Count < 5) {
+                    validated.Add(0);
                 }
-                return list;
+                return validated;
             }
             return new List<int>
             {
@@ -147,16 +145,16 @@ namespace TorvaNex
         {
             List<object> library = GetLibrary();
             if (library != null) {
-                List<string> list = new List<string>();
+                List<string> names = new List<string>();
                 foreach (object item in library) {
-                    if (item is List<object> list2) {
-                        string item2 = (string)list2[24];
-                        if (!list.Contains(item2)) {
-                            list.Add(item2);
+                    if (item is List<object> row) {
+                        string name = (string)row[24];
+                        if (!names.Contains(name)) {
+                            names.Add(name);
                         }
                     }
                 }
-                return list;
+                return names;
             }
             return null;
         }
@@ -168,16 +166,16 @@ namespace TorvaNex
         {
             List<object> library = GetLibrary();
             if (library != null) {
-                List<int> list = new List<int>();
+                List<int> ids = new List<int>();
                 foreach (object item in library) {
-                    if (item is List<object> list2) {
-                        int item2 = (int)list2[21];
-                        if (!list.Contains(item2)) {
-                            list.Add(item2);
+                    if (item is List<object> row) {
+                        int id = (int)row[21];
+                        if (!ids.Contains(id)) {
+                            ids.Add(id);
                         }
                     }
                 }
-                return list;
+                return ids;
             }
             return null;
         }
@@ -207,8 +205,8 @@ namespace TorvaNex
 
         static Product()
         {
-            string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            string environmentVariable = Environment.GetEnvironmentVariable("USERPROFILE");
+            string commonAppDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+            string userProfile = Environment.GetEnvironmentVariable("USERPROFILE");
             // Ids in this list keep their files under CADtools and their registry key under the
             // CADtools subkey. All other ids use Library and the product key directly.
             appProductIds = new List<int>
@@ -222,18 +220,18 @@ namespace TorvaNex
             };
             // The bundle folder is tried first for catalogue products. The per-user Library folder
             // is the fallback.
-            productBundlePath = Path.Combine(folderPath, "Autodesk", "ApplicationPlugins", "TorvaNex.bundle", "Contents", "Library");
-            productBasePath = Path.Combine(environmentVariable, "AppData", "Roaming", "Seldavia", "TorvaNex", "Library");
-            appBasePath = Path.Combine(environmentVariable, "AppData", "Roaming", "Seldavia", "TorvaNex", "CADtools");
+            productBundlePath = Path.Combine(commonAppDataPath, "Autodesk", "ApplicationPlugins", "TorvaNex.bundle", "Contents", "Library");
+            productBasePath = Path.Combine(userProfile, "AppData", "Roaming", "Seldavia", "TorvaNex", "Library");
+            appBasePath = Path.Combine(userProfile, "AppData", "Roaming", "Seldavia", "TorvaNex", "CADtools");
         }
 
         public static int GetId(string productName)
         {
             // Matches the name case-insensitively. It returns 0 when no row matches. It throws if
             // the catalogue is null.
-            List<object> list = library.FirstOrDefault((object item) => item is List<object> list2 && list2[24].ToString().ToLower() == productName.ToLower()) as List<object>;
-            if (list != null && list.Any()) {
-                return (int)list[21];
+            List<object> row = library.FirstOrDefault(item => item is List<object> candidate && candidate[24].ToString().ToLower() == productName.ToLower()) as List<object>;
+            if (row != null && row.Any()) {
+                return (int)row[21];
             }
             return 0;
         }
@@ -242,15 +240,15 @@ namespace TorvaNex
         {
             // Picks the first row for the id whose category slots 14 and 20 are not "ALL". The
             // result is null when none qualifies.
-            return library.FirstOrDefault((object item) => item is List<object> list && list[21] is int num && num == productId && list[14].ToString() != "ALL" && list[20].ToString() != "ALL") as List<object>;
+            return library.FirstOrDefault(item => item is List<object> row && row[21] is int id && id == productId && row[14].ToString() != "ALL" && row[20].ToString() != "ALL") as List<object>;
         }
 
         public static string GetName(int productId)
         {
-            List<object> list = GetCategories(productId);
-            if (list != null && list.Any()) {
+            List<object> categories = GetCategories(productId);
+            if (categories != null && categories.Any()) {
                 // The product's display name is taken from the row's last item.
-                return list.Last().ToString();
+                return categories.Last().ToString();
             }
             return null;
         }
@@ -261,23 +259,23 @@ namespace TorvaNex
         /// </summary>
         public static string GetRegistryPath(int productId)
         {
-            string text = productId.ToString();
+            string keyName = productId.ToString();
             if (!appProductIds.Contains(productId)) {
-                using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("Software\\Seldavia\\TorvaNex")) {
-                    if (registryKey != null) {
-                        foreach (string name in registryKey.GetSubKeyNames()) {
-                            if (name == text) {
-                                return "Software\\Seldavia\\TorvaNex\\" + text;
+                using (RegistryKey libraryKey = Registry.CurrentUser.OpenSubKey("Software\\Seldavia\\TorvaNex")) {
+                    if (libraryKey != null) {
+                        foreach (string name in libraryKey.GetSubKeyNames()) {
+                            if (name == keyName) {
+                                return "Software\\Seldavia\\TorvaNex\\" + keyName;
                             }
                         }
                     }
                 }
             } else {
-                using (RegistryKey registryKey2 = Registry.CurrentUser.OpenSubKey("Software\\Seldavia\\TorvaNex\\CADtools")) {
-                    if (registryKey2 != null) {
-                        foreach (string name2 in registryKey2.GetSubKeyNames()) {
-                            if (name2 == text) {
-                                return "Software\\Seldavia\\TorvaNex\\CADtools\\" + text;
+                using (RegistryKey cadtoolsKey = Registry.CurrentUser.OpenSubKey("Software\\Seldavia\\TorvaNex\\CADtools")) {
+                    if (cadtoolsKey != null) {
+                        foreach (string name in cadtoolsKey.GetSubKeyNames()) {
+                            if (name == keyName) {
+                                return "Software\\Seldavia\\TorvaNex\\CADtools\\" + keyName;
                             }
                         }
                     }
@@ -306,9 +304,9 @@ namespace TorvaNex
             if (appProductIds.Contains(productId)) {
                 return Path.Combine(appBasePath, fileName);
             }
-            string text = Path.Combine(productBundlePath, fileName);
-            if (File.Exists(text)) {
-                return text;
+            string bundleFilePath = Path.Combine(productBundlePath, fileName);
+            if (File.Exists(bundleFilePath)) {
+                return bundleFilePath;
             }
             return Path.Combine(productBasePath, fileName);
         }
@@ -328,8 +326,7 @@ namespace TorvaNex
                 return false;
             }
             // The script's regprod function returns the version when its last argument is 1.
-            object obj = LispBridge.InvokeLispFunction("regprod", "localkey155454", 1);
-            string text = ((obj != null) ? obj.ToString() : null);
+            string scriptVersion = LispBridge.InvokeLispFunction("regprod", "localkey155454", 1)?.ToString();
             string registryPath = GetRegistryPath(productId);
             if (string.IsNullOrEmpty(registryPath)) {
                 object reg = RegistryUtil.GetReg(registryPath, "license_key");
@@ -343,13 +340,13 @@ namespace TorvaNex
                 RegistryUtil.SetReg(registryPath, "ser_version", reg4);
                 return true;
             }
-            string reg5 = (string)RegistryUtil.GetReg(registryPath, "ser_version");
+            string storedVersion = (string)RegistryUtil.GetReg(registryPath, "ser_version");
             // The first check with no stored version records the script's version and passes.
-            if (string.IsNullOrEmpty(reg5)) {
-                RegistryUtil.SetReg(registryPath, "ser_version", text);
+            if (string.IsNullOrEmpty(storedVersion)) {
+                RegistryUtil.SetReg(registryPath, "ser_version", scriptVersion);
                 return true;
             }
-            if (ToolKit.CompareVersions(text, reg5) < 0) {
+            if (ToolKit.CompareVersions(scriptVersion, storedVersion) < 0) {
                 return false;
             }
             return true;
@@ -364,17 +361,17 @@ namespace TorvaNex
         public static bool Delete(int productId)
         {
             try {
-                string text = "^\\D*" + productId + "\\.";
+                string pattern = "^\\D*" + productId + "\\.";
                 string[] files = Directory.GetFiles(productBundlePath);
-                foreach (string text2 in files) {
-                    if (System.Text.RegularExpressions.Regex.IsMatch(Path.GetFileName(text2), text)) {
-                        File.Delete(text2);
+                foreach (string file in files) {
+                    if (System.Text.RegularExpressions.Regex.IsMatch(Path.GetFileName(file), pattern)) {
+                        File.Delete(file);
                     }
                 }
                 files = Directory.GetFiles(productBasePath);
-                foreach (string text3 in files) {
-                    if (System.Text.RegularExpressions.Regex.IsMatch(Path.GetFileName(text3), text)) {
-                        File.Delete(text3);
+                foreach (string file in files) {
+                    if (System.Text.RegularExpressions.Regex.IsMatch(Path.GetFileName(file), pattern)) {
+                        File.Delete(file);
                     }
                 }
                 return true;
@@ -396,9 +393,7 @@ namespace TorvaNex
             if (!LispBridge.Load(filePath)) {
                 return null;
             }
-            object obj = LispBridge.InvokeLispFunction("regprod", "localkey155454", 1);
-            string result = ((obj != null) ? obj.ToString() : null);
-            return result;
+            return LispBridge.InvokeLispFunction("regprod", "localkey155454", 1)?.ToString();
         }
 
         /// <summary>
@@ -426,8 +421,8 @@ namespace TorvaNex
             try {
                 string registryPath = GetRegistryPath(productId);
                 if (registryPath != null) {
-                    object reg = RegistryUtil.GetReg(registryPath, "resources");
-                    if (reg != null && reg is List<object> resourcesList) {
+                    object resources = RegistryUtil.GetReg(registryPath, "resources");
+                    if (resources != null && resources is List<object> resourcesList) {
                         // Cast<string> throws if any item is not a string. Only AutoCAD runtime
                         // exceptions are caught here, so that one propagates.
                         return resourcesList.Cast<string>().ToList();
@@ -505,12 +500,12 @@ namespace TorvaNex
         /// </summary>
         public static string GetName()
         {
-            object reg = RegistryUtil.GetReg("Software\\Seldavia\\TorvaNex", "act_user");
-            if (reg == null) {
+            object user = RegistryUtil.GetReg("Software\\Seldavia\\TorvaNex", "act_user");
+            if (user == null) {
                 RegistryUtil.SetReg("Software\\Seldavia\\TorvaNex", "act_user", "__");
                 return "__";
             }
-            return reg as string;
+            return user as string;
         }
     }
 }
@@ -522,13 +517,13 @@ public class LispLoader
 {
     private string Load(string subdirectory, string fileName)
     {
-        string environmentVariable = Environment.GetEnvironmentVariable("USERPROFILE");
-        if (string.IsNullOrEmpty(environmentVariable)) {
+        string userProfile = Environment.GetEnvironmentVariable("USERPROFILE");
+        if (string.IsNullOrEmpty(userProfile)) {
             return "Load Failed";
         }
 
-        string text = Path.Combine(environmentVariable, "AppData", "Roaming", "Seldavia", "TorvaNex", subdirectory, fileName);
-        if (!File.Exists(text)) {
+        string filePath = Path.Combine(userProfile, "AppData", "Roaming", "Seldavia", "TorvaNex", subdirectory, fileName);
+        if (!File.Exists(filePath)) {
             return "Load Failed";
         }
 
@@ -540,7 +535,7 @@ public class LispLoader
         try {
             // Backslashes are doubled because AutoLISP string literals treat a backslash as an
             // escape. The trailing space ends the expression at the command line.
-            string command = "(load \"" + text.Replace("\\", "\\\\") + "\") ";
+            string command = "(load \"" + filePath.Replace("\\", "\\\\") + "\") ";
             // SendStringToExecute only queues the text. "Loaded Successfully" means it was queued;
             // the script has not been evaluated yet.
             mdiActiveDocument.SendStringToExecute(command, true, false, false);
@@ -592,17 +587,16 @@ public class LiteDbCommands
         // Ends on "done" in any case, or on cancel at either prompt. The entity is inserted even
         // when it has no fields, and a cancelled value prompt drops that field.
         while (true) {
-            PromptResult @string = editor.GetString("\nEnter Field Name (or type 'done' to finish): ");
-            if (@string.Status != PromptStatus.OK || @string.StringResult.ToLower() == "done") {
+            PromptResult fieldNameResult = editor.GetString("\nEnter Field Name (or type 'done' to finish): ");
+            if (fieldNameResult.Status != PromptStatus.OK || fieldNameResult.StringResult.ToLower() == "done") {
                 break;
             }
-            string stringResult = @string.StringResult;
-            PromptResult @string2 = editor.GetString("\nEnter Value for " + stringResult + ": ");
-            if (@string2.Status != PromptStatus.OK) {
+            string fieldName = fieldNameResult.StringResult;
+            PromptResult valueResult = editor.GetString("\nEnter Value for " + fieldName + ": ");
+            if (valueResult.Status != PromptStatus.OK) {
                 break;
             }
-            string stringResult2 = @string2.StringResult;
-            myEntity.Fields[stringResult] = stringResult2;
+            myEntity.Fields[fieldName] = valueResult.StringResult;
         }
         LiteDbService liteDbService = new LiteDbService();
         liteDbService.InsertData(myEntity);
@@ -630,15 +624,15 @@ public class LiteDbService
 
     public LiteDbService()
     {
-        string environmentVariable = Environment.GetEnvironmentVariable("USERPROFILE");
-        string text = Path.Combine(environmentVariable, "AppData", "Roaming", "Seldavia", "TorvaNex", "CADtools");
-        if (!Directory.Exists(text)) {
-            Directory.CreateDirectory(text);
+        string userProfile = Environment.GetEnvironmentVariable("USERPROFILE");
+        string folder = Path.Combine(userProfile, "AppData", "Roaming", "Seldavia", "TorvaNex", "CADtools");
+        if (!Directory.Exists(folder)) {
+            Directory.CreateDirectory(folder);
         }
-        string text2 = Path.Combine(text, "MyDatabase.db");
+        string databasePath = Path.Combine(folder, "MyDatabase.db");
         // Shared connection mode lets several AutoCAD sessions open the same file, each open being
         // short-lived.
-        _connectionString = "Filename=" + text2 + "; Connection=shared;";
+        _connectionString = "Filename=" + databasePath + "; Connection=shared;";
     }
 
     public void InsertData(MyEntity entity)
@@ -672,11 +666,9 @@ namespace TorvaNex
                 if (selectionResult.Status != Autodesk.AutoCAD.EditorInput.PromptStatus.OK) {
                     return;
                 }
-                SelectionSet value = selectionResult.Value;
-                ObjectId[] objectIds = value.GetObjectIds();
+                ObjectId[] objectIds = selectionResult.Value.GetObjectIds();
                 editor.WriteMessage("Pick first has " + objectIds.Length + " entities");
-                ObjectId[] objectIds2 = new ObjectId[0];
-                editor.SetImpliedSelection(objectIds2);
+                editor.SetImpliedSelection(new ObjectId[0]);
             } catch (System.Exception ex) {
                 editor.WriteMessage(ex.Message);
             }
@@ -691,43 +683,39 @@ namespace TorvaNex
                 editor.WriteMessage("\nError: No arguments provided.");
                 return new ResultBuffer(new TypedValue((int)LispDataType.Nil));
             }
-            TypedValue[] array = options.AsArray();
-            if (array.Length < 3) {
+            TypedValue[] arguments = options.AsArray();
+            if (arguments.Length < 3) {
                 editor.WriteMessage("\nError: Not enough arguments provided.");
                 return new ResultBuffer(new TypedValue((int)LispDataType.Nil));
             }
-            string text = array[0].Value?.ToString();
-            string text2 = array[1].Value?.ToString();
-            string text3 = array[2].Value?.ToString();
-            text = (string.IsNullOrEmpty(text) ? "\nSelect objects " : text);
-            text2 = (string.IsNullOrEmpty(text2) ? "" : text2);
-            text3 = (string.IsNullOrEmpty(text3) ? "" : text3);
+            string prompt = arguments[0].Value?.ToString();
+            string keywords = arguments[1].Value?.ToString();
+            string suffix = arguments[2].Value?.ToString();
+            prompt = string.IsNullOrEmpty(prompt) ? "\nSelect objects " : prompt;
+            keywords = string.IsNullOrEmpty(keywords) ? "" : keywords;
+            suffix = string.IsNullOrEmpty(suffix) ? "" : suffix;
             // Example: "Line/Arc" adds two keywords and shows "[Line/Arc]" between the prompt and
             // the suffix.
-            string[] array2 = text2.Split(new char[1] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] keywordNames = keywords.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
             PromptSelectionOptions promptSelectionOptions = new PromptSelectionOptions();
-            string[] array3 = array2;
-            foreach (string item in array3) {
+            foreach (string item in keywordNames) {
                 promptSelectionOptions.Keywords.Add(item);
             }
-            string text4 = ((text2.Length > 0) ? ("[" + text2 + "]") : "");
-            promptSelectionOptions.MessageForAdding = text + text4 + text3;
+            string keywordList = keywords.Length > 0 ? "[" + keywords + "]" : "";
+            promptSelectionOptions.MessageForAdding = prompt + keywordList + suffix;
             // A typed keyword makes CommandHandler throw. This ends GetSelection, and the catch
             // below turns that into the keyword text.
             promptSelectionOptions.KeywordInput += CommandHandler;
             try {
                 selectionResult = editor.GetSelection(promptSelectionOptions);
                 if (selectionResult.Status == Autodesk.AutoCAD.EditorInput.PromptStatus.OK) {
-                    SelectionSet value = selectionResult.Value;
-                    ResultBuffer resultBuffer = new ResultBuffer(new TypedValue((int)LispDataType.SelectionSet, value));
-                    return resultBuffer;
+                    return new ResultBuffer(new TypedValue((int)LispDataType.SelectionSet, selectionResult.Value));
                 }
             } catch (System.Exception ex) {
-                if (ex is Autodesk.AutoCAD.Runtime.Exception) {
-                    Autodesk.AutoCAD.Runtime.Exception ex2 = ex as Autodesk.AutoCAD.Runtime.Exception;
+                if (ex is Autodesk.AutoCAD.Runtime.Exception acadException) {
                     // ErrorStatus.Ok marks the keyword exit; any other AutoCAD error returns nil.
                     // Non-AutoCAD exceptions fall through and also return nil.
-                    if (ex2.ErrorStatus == ErrorStatus.Ok) {
+                    if (acadException.ErrorStatus == ErrorStatus.Ok) {
                         editor.Regen();
                         return new ResultBuffer(new TypedValue((int)LispDataType.Text, ex.Message));
                     }
@@ -761,7 +749,7 @@ namespace TorvaNex
         /// </summary>
         public async Task<string> Post(string url, string sql, bool isAsync, IProgress<double> progress = null)
         {
-            HttpClient httpClients = new HttpClient();
+            HttpClient client = new HttpClient();
             try {
                 // The sql text is sent as the form body unchanged, so the caller must already have
                 // URL-encoded it.
@@ -770,10 +758,9 @@ namespace TorvaNex
                     Content = content
                 };
                 if (isAsync) {
-                    HttpResponseMessage response = await httpClients.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, System.Threading.CancellationToken.None);
+                    HttpResponseMessage response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, System.Threading.CancellationToken.None);
                     if (response.IsSuccessStatusCode) {
-                        long? contentLength = response.Content.Headers.ContentLength;
-                        long totalBytes = (contentLength.HasValue ? contentLength.GetValueOrDefault() : (-1));
+                        long totalBytes = response.Content.Headers.ContentLength ?? -1;
                         long totalBytesRead = 0L;
                         MemoryStream body = new MemoryStream();
                         using (Stream stream = await response.Content.ReadAsStreamAsync()) {
@@ -786,7 +773,7 @@ namespace TorvaNex
                                 // of 65536 bytes gives 0.25. It reports only when the server sends
                                 // Content-Length.
                                 if (totalBytes != -1 && progress != null) {
-                                    progress.Report((double)totalBytesRead / (double)totalBytes);
+                                    progress.Report((double)totalBytesRead / totalBytes);
                                 }
                             }
                         }
