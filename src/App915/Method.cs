@@ -37,12 +37,12 @@ namespace TorvaNex.App915
             libraryDlg = new LibraryForm(ac900);
         }
 
-        public async System.Threading.Tasks.Task<int> LoadLibraryDlg()
+        public async Task<int> LoadLibraryDlg()
         {
             // A null result means nothing is pending, so the progress window and the import are
             // skipped.
-            var _plgs = ac900.GetPlgs();
-            if (_plgs != null)
+            var plgs = ac900.GetPlgs();
+            if (plgs != null)
             {
                 using (PlgsStatus plgsStatus = new PlgsStatus())
                 {
@@ -55,7 +55,7 @@ namespace TorvaNex.App915
                         plgsStatus.UpdateProgressBar(report.Percent, report.Msg);
                     });
 
-                    var status = await ac900.ImportAddedPlgs(reportReceiver, _plgs);
+                    var status = await ac900.ImportAddedPlgs(reportReceiver, plgs);
                     // The "Plgs" registry value is removed only on status 60, and AC900 and the
                     // form are rebuilt so the imported library is read. On any other status it
                     // stays, so the same add-ons are offered again on the next call.
@@ -70,10 +70,10 @@ namespace TorvaNex.App915
             // the library.
             if (ac900.Library == null)
             {
-                using (LibraryStatus bs = new LibraryStatus(ac900))
+                using (LibraryStatus libraryStatus = new LibraryStatus(ac900))
                 {
-                    bs.ShowDialog();
-                    var status = bs.OutRes;
+                    libraryStatus.ShowDialog();
+                    var status = libraryStatus.OutRes;
 
                     // Status 50 rebuilds AC900 and the form so Library is read again. Any other
                     // status leaves it null, and the method returns -1.
@@ -99,11 +99,11 @@ namespace TorvaNex.App915
 
         public int LoadBlocksLibraryForm(int productId)
         {
-            using (BlocksLibraryForm bs = new BlocksLibraryForm(ac900, productId))
+            using (BlocksLibraryForm blocksLibraryForm = new BlocksLibraryForm(ac900, productId))
             {
-                bs.ShowDialog();
+                blocksLibraryForm.ShowDialog();
                 
-                return bs.OutRes;
+                return blocksLibraryForm.OutRes;
             }
         }
     }

@@ -57,7 +57,7 @@ namespace TorvaNex.TorvaNex_Object
             for (int i = 0; i < values.Length - 1; i++)
             {
                 // 检测 AppID 和值
-                if (values[i].TypeCode == 1001 && values[i].Value.ToString() == appName)
+                if (values[i].TypeCode == (int)DxfCode.ExtendedDataRegAppName && values[i].Value.ToString() == appName)
                 {
                     if (values[i + 1].TypeCode == 1071) // 整数类型 DXF Code
                     {
