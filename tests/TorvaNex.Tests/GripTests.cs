@@ -11,7 +11,7 @@ using Xunit;
 
 namespace TorvaNex.Tests
 {
-    /// <summary>The grip overrule for rounded polylines: the job on the sample drawing, and its rules.</summary>
+    /// <summary>The grip overrule for rounded polylines: GOO, GRIPS and GRIPMOVE on the sample drawing, and its rules.</summary>
     public class GripTests
     {
         /// <summary>Open, x, y and bulge per vertex: a sharp corner at (10,0) and a quarter-circle fillet of

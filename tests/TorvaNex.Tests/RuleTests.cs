@@ -7,7 +7,7 @@ using Xunit;
 
 namespace TorvaNex.Tests
 {
-    /// <summary>The registry, version and loading rules the jobs rest on, run in the host's child process.</summary>
+    /// <summary>The registry, version and loading rules the commands rest on, run in the host's child process.</summary>
     public class RuleTests
     {
         private const string Key = "Software\\Seldavia\\TorvaNex";
